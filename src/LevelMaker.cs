@@ -97,9 +97,9 @@ public class LevelMaker : MonoBehaviour
 
     public void Update()
     {
-        // The count includes the finish piece. With 10 platforms, 11 children give 110 and a
-        // target of −10, and 6 children give 60 and a target of 40.
-        float currentV = Container.transform.childCount;
+        // The finish piece is left out of the count. With 10 platforms, 11 children give 100 and a
+        // target of 0, and 6 children give 50 and a target of 50.
+        float currentV = Container.transform.childCount - 1;
         float CurrentPer = (currentV / numOfPlatform) * 100;
         Debug.Log(CurrentPer);
         float t = 25 * Time.deltaTime;
