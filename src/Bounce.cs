@@ -24,10 +24,6 @@ public class Bounce : MonoBehaviour
             // Velocity is replaced each physics step, not added to. With a fixed step of 0.02 and
             // speed 500, the body rises at 10 units per second.
             rb.velocity = Vector3.up * Time.deltaTime * speed;
-            if (rb.velocity.magnitude >= 10)
-            {
-                rb.velocity = rb.velocity;
-            }
         }
     }
 
